@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum BarrierDirectTypes
+{
+    Jump,
+    Glide,
+    Wave,
+    TurnLeft,
+    TurnRight
+}

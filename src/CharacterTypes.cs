@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum CharacterTypes
+{
+    Boy,
+    Girl,
+    Cat,
+    Robot,
+    Uncle
+}
