@@ -74,7 +74,7 @@ public class GameAudioControler : MonoBehaviour {
     /// <summary>
     /// Random.Range with ints excludes the maximum, giving 0..6. Even player IDs get even indices
     /// 0..12 and odd IDs get odd indices 1..13. For example, ID 3 with a roll of 4 gives 9. Pit
-    /// deaths always use index 14, so DeadAudioClip needs at least 15 clips.
+    /// deaths (DeadType.DeapFall) always use index 14, so DeadAudioClip needs at least 15 clips.
     /// </summary>
     public void PlayDeathSound(DeadType type){
         int index= 0;
@@ -85,7 +85,7 @@ public class GameAudioControler : MonoBehaviour {
             index = Random.Range(0, 7) * 2+1;
         }
         Debug.Log(type);
-        if (type == DeadType.Pit)
+        if (type == DeadType.DeapFall)
             DeadAudio.PlayOneShot(DeadAudioClip[14]);
         else  
             DeadAudio.PlayOneShot(DeadAudioClip[index]);
