@@ -493,6 +493,31 @@ public class CharacterControl : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// 道路区域：按触发器的名字进入道路、准备转弯、转弯或撞墙
+    /// </summary>
+    void OnTriggerEnter(Collider other)
+    {
+        RoadAttribute roadAttribute = other.gameObject.GetComponent<RoadAttribute>();
+        if (roadAttribute == null)
+            return;
+        switch (other.gameObject.name)
+        {
+            case "RoadEnter":
+                RoadEnter(roadAttribute.RoadMain);
+                break;
+            case "ReadyTurn":
+                m_GameManager.PlayerVarManager.TurnVar.IsEnterReadyTurn = true;
+                break;
+            case "Turn":
+                m_GameManager.PlayerVarManager.TurnVar.IsEnterTurn = true;
+                break;
+            case "HitHall":
+                HitHall();
+                break;
+        }
+    }
+
     public void RoadEnter(Road road)
     {
         m_RoadManager = road;

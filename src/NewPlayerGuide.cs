@@ -11,6 +11,7 @@ public class NewPlayerGuide : MonoBehaviour
 	
 	public BarrierDirectTypes BarrierDirectType;
 	
+    [SerializeField]
     private GameObject m_GuiderGuiObject;
 
 	GameManager m_GameManager;
