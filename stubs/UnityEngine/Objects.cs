@@ -56,6 +56,16 @@ namespace UnityEngine
             return name;
         }
 
+        /// <summary>The components of the type on active objects in the scene.</summary>
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            List<Object> found = new List<Object>();
+            foreach (Component c in Engine.s_Components)
+                if (type.IsInstanceOfType(c) && Engine.IsLive(c.gameObject))
+                    found.Add(c);
+            return found.ToArray();
+        }
+
         public static Object Instantiate(Object original)
         {
             return Engine.Clone((GameObject)original);
