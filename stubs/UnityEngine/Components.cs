@@ -91,7 +91,8 @@ namespace UnityEngine
     {
         internal AnimationClip m_Clip;
         internal float m_Time;
-        internal bool m_Playing;
+        /// <summary>Whether the clip is playing.</summary>
+        public bool enabled;
         public float speed = 1;
         public WrapMode wrapMode;
 
@@ -158,7 +159,7 @@ namespace UnityEngine
             get
             {
                 foreach (AnimationState state in States.Values)
-                    if (state.m_Playing)
+                    if (state.enabled)
                         return true;
                 return false;
             }
@@ -182,10 +183,10 @@ namespace UnityEngine
             }
             foreach (AnimationState other in States.Values)
                 if (other != state)
-                    other.m_Playing = false;
-            if (!state.m_Playing)
+                    other.enabled = false;
+            if (!state.enabled)
             {
-                state.m_Playing = true;
+                state.enabled = true;
                 state.m_Time = state.speed < 0 ? state.length : 0;
             }
         }
@@ -199,7 +200,7 @@ namespace UnityEngine
         {
             foreach (AnimationState state in States.Values)
             {
-                state.m_Playing = false;
+                state.enabled = false;
                 state.m_Time = 0;
             }
         }
@@ -208,7 +209,7 @@ namespace UnityEngine
         {
             foreach (AnimationState state in new List<AnimationState>(States.Values))
             {
-                if (!state.m_Playing)
+                if (!state.enabled)
                     continue;
                 float from = state.m_Time;
                 float to = from + deltaTime * state.speed;
@@ -221,7 +222,7 @@ namespace UnityEngine
                 else if (to >= length || to <= 0)
                 {
                     state.m_Time = Math.Max(0, Math.Min(length, to));
-                    state.m_Playing = false;
+                    state.enabled = false;
                 }
                 else
                 {

@@ -468,9 +468,16 @@ namespace UnityEngine
 
         // ---- triggers ----
 
+        /// <summary>An object destroyed in this frame no longer touches anything, as in Unity,
+        /// where the physics step comes after the destroy.</summary>
         static bool IsLive(Collider c)
         {
-            return !c.m_Destroyed && c.enabled && IsLive(c.gameObject);
+            if (c.m_Destroyed || !c.enabled || !IsLive(c.gameObject))
+                return false;
+            for (Transform t = c.transform; t != null; t = t.m_Parent)
+                if (s_ToDestroy.Contains(t.gameObject))
+                    return false;
+            return true;
         }
 
         /// <summary>OnTriggerEnter to both objects when an enabled CharacterController first
