@@ -28,7 +28,8 @@ public class SmoothFollow : MonoBehaviour
 
     void LateUpdate()
     {
-        if (!target)
+        // A hidden target (the game is paused) is not followed
+        if (!target || !target.gameObject.active)
             return;
         // Calculate the current rotation angles
         float wantedRotationAngle = target.eulerAngles.y + rotateRight;
