@@ -101,7 +101,7 @@ public static class Host
             Vector3 to = box.transform.position + box.transform.rotation * box.center - player.position;
             float distance = Vector3.Dot(to, forward);
             float side = to.x * forward.z - to.z * forward.x;
-            if (!box.isTrigger || !box.enabled || distance <= 0 || distance > 100 || Math.Abs(side) > 10)
+            if (!box.isTrigger || !box.enabled || distance <= 0 || distance > 100 || Math.Abs(side) > 10 || Math.Abs(to.y) > 10)
                 continue;
             Transform parent = box.transform.parent;
             string name = parent != null && parent.GetComponent<RoadSetting>() != null ? box.name + " of " + parent.name : box.name;
