@@ -1,5 +1,6 @@
-// Stand-in for the iTween tweening library: ValueTo tweens a number on the target and sends each
-// frame's value to its onupdate method until the time is up; Stop ends it.
+// Stand-in for the iTween tweening library: ValueTo tweens a number on the target with the
+// easeOutExpo curve and sends each frame's value to its onupdate method until the time is up;
+// Stop ends it.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -8,7 +9,6 @@ public class iTween : MonoBehaviour
 {
     public enum EaseType
     {
-        linear,
         easeOutExpo
     }
 
@@ -16,7 +16,6 @@ public class iTween : MonoBehaviour
     float m_Time;
     float m_From;
     float m_To;
-    EaseType m_EaseType;
     string m_OnUpdate;
     float m_Elapsed;
 
@@ -35,7 +34,6 @@ public class iTween : MonoBehaviour
         tween.m_Time = Convert.ToSingle(args["time"]);
         tween.m_From = Convert.ToSingle(args["from"]);
         tween.m_To = Convert.ToSingle(args["to"]);
-        tween.m_EaseType = args.ContainsKey("easetype") ? (EaseType)args["easetype"] : EaseType.linear;
         tween.m_OnUpdate = (string)args["onupdate"];
     }
 
@@ -55,8 +53,7 @@ public class iTween : MonoBehaviour
     {
         m_Elapsed += Time.deltaTime;
         float t = m_Time > 0 ? Math.Min(1f, m_Elapsed / m_Time) : 1f;
-        if (m_EaseType == EaseType.easeOutExpo)
-            t = t >= 1 ? 1 : 1 - (float)Math.Pow(2, -10 * t);
+        t = t >= 1 ? 1 : 1 - (float)Math.Pow(2, -10 * t);
         gameObject.SendMessage(m_OnUpdate, m_From + (m_To - m_From) * t);
         if (m_Elapsed >= m_Time)
         {
