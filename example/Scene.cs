@@ -8,7 +8,7 @@ using UnityEngine;
 
 public static class Scene
 {
-    public static readonly string[] RoadNames =
+    static readonly string[] RoadNames =
     {
         "Land_Street_88", "Land_Tunnel_88", "Land_Bridge_88", "Land_Forest_120",
         "Land_TurnLeft_88", "Land_TurnRight_88", "Land_Corner_88"

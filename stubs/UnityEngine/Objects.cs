@@ -315,7 +315,7 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation, Space relativeTo)
         {
-            position = position + (relativeTo == Space.World ? translation : rotation * translation);
+            position = position + translation;
         }
 
         public Transform FindChild(string name)

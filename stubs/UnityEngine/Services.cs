@@ -168,10 +168,10 @@ namespace UnityEngine
         DontRequireReceiver
     }
 
+    /// <summary>Default plays a clip once.</summary>
     public enum WrapMode
     {
         Default,
-        Once,
         Loop
     }
 
@@ -184,7 +184,6 @@ namespace UnityEngine
 
     public enum Space
     {
-        World,
-        Self
+        World
     }
 }
