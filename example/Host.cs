@@ -105,6 +105,9 @@ public static class Host
                 continue;
             Transform parent = box.transform.parent;
             string name = parent != null && parent.GetComponent<RoadSetting>() != null ? box.name + " of " + parent.name : box.name;
+            Transform hint = box.transform.FindChild("Guide_Jump");
+            if (hint != null && hint.gameObject.active)
+                name += " (its guide hint shows)";
             ahead.Add(new KeyValuePair<float, string>(distance, Format("  {0}: {1:0.0} m ahead, {2:0.0} m {3}", name, distance,
                 Math.Abs(side), side < 0 ? "to the left" : "to the right")));
         }
