@@ -12,7 +12,6 @@ public class iTween : MonoBehaviour
         easeOutExpo
     }
 
-    string m_Type;
     float m_Time;
     float m_From;
     float m_To;
@@ -30,7 +29,6 @@ public class iTween : MonoBehaviour
     public static void ValueTo(GameObject target, Hashtable args)
     {
         iTween tween = target.AddComponent<iTween>();
-        tween.m_Type = "value";
         tween.m_Time = Convert.ToSingle(args["time"]);
         tween.m_From = Convert.ToSingle(args["from"]);
         tween.m_To = Convert.ToSingle(args["to"]);
@@ -39,9 +37,11 @@ public class iTween : MonoBehaviour
 
     public static void Stop(GameObject target, string type)
     {
-        foreach (iTween tween in target.GetComponentsInChildren<iTween>())
+        // ValueTo makes the only kind of tween, "value".
+        foreach (Component c in target.m_Components)
         {
-            if (tween.gameObject == target && tween.m_Type == type)
+            iTween tween = c as iTween;
+            if (tween != null && type == "value")
             {
                 tween.enabled = false;
                 Destroy(tween);

@@ -6,16 +6,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Collider : Component
+    public abstract class Collider : Component
     {
         public bool enabled = true;
         public bool isTrigger;
 
         /// <summary>The box in world axes.</summary>
-        internal virtual void GetBounds(out Vector3 min, out Vector3 max)
-        {
-            min = max = transform.position;
-        }
+        internal abstract void GetBounds(out Vector3 min, out Vector3 max);
     }
 
     public class BoxCollider : Collider
@@ -207,7 +204,7 @@ namespace UnityEngine
 
         internal void Step(float deltaTime)
         {
-            foreach (AnimationState state in new List<AnimationState>(States.Values))
+            foreach (AnimationState state in States.Values)
             {
                 if (!state.enabled)
                     continue;

@@ -116,13 +116,10 @@ namespace UnityEngine
                 if (b != null && b.m_Started && Runs(b))
                     Invoke(b, "Update");
             }
+            // Deactivating an object or destroying its owner has already dropped a routine.
             foreach (Routine r in s_Routines.ToArray())
-            {
-                if (!IsLive(r.Owner.gameObject) || r.Owner.m_Destroyed)
+                if (Time.frameCount >= r.ResumeFrame && Time.s_Time >= r.ResumeTime && !Step(r))
                     s_Routines.Remove(r);
-                else if (Time.frameCount >= r.ResumeFrame && Time.s_Time >= r.ResumeTime && !Step(r))
-                    s_Routines.Remove(r);
-            }
             foreach (Component c in all)
             {
                 MonoBehaviour b = c as MonoBehaviour;
