@@ -10,7 +10,7 @@ public class SmoothFollow : MonoBehaviour
 
     // The distance in the x-z plane to the target
     public float distance = 4.0f;
-    // the height we want the camera to be above the target
+    // How far above the target the camera stays
     public float height = 2.5f;
     //是否在跳跃
     public bool isJump;

@@ -57,7 +57,6 @@ public class iTween : MonoBehaviour
         gameObject.SendMessage(m_OnUpdate, m_From + (m_To - m_From) * t);
         if (m_Elapsed >= m_Time)
         {
-            enabled = false;
             Destroy(this);
         }
     }

@@ -175,7 +175,7 @@ namespace UnityEngine
             AnimationState state = this[name];
             if (state == null)
             {
-                Debug.LogError("The animation state " + name + " could not be played because it couldn't be found!");
+                Debug.LogError("Animation: no clip named " + name + " to play");
                 return;
             }
             foreach (AnimationState other in States.Values)

@@ -250,7 +250,7 @@ namespace UnityEngine
                     received = true;
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + name + " has no receiver on " + go.name + "!");
+                Debug.LogError("SendMessage: nothing on " + go.name + " takes " + name);
         }
 
         // ---- coroutines ----

@@ -51,11 +51,6 @@ namespace UnityEngine
             return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         /// <summary>The components of the type on active objects in the scene.</summary>
         public static Object[] FindObjectsOfType(Type type)
         {
@@ -280,7 +275,6 @@ namespace UnityEngine
         public Vector3 eulerAngles
         {
             get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         /// <summary>Setting the parent keeps the world position and rotation.</summary>
