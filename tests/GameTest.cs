@@ -82,4 +82,11 @@ public abstract class GameTest
         go.transform.rotation = player.rotation;
         return go;
     }
+
+    /// <summary>Dies as a run does, on a fence placed just ahead.</summary>
+    protected static void DieOnAFence()
+    {
+        PlaceAhead("Barriers/Barrier_Fence", 3);
+        Wait(0.5f);
+    }
 }

@@ -37,8 +37,14 @@ public class HazardTests : GameTest
         Assert.False(cube.GetComponent<MeshRenderer>().enabled);
         Assert.False(show.PropSprite.gameObject.active);
 
-        Player.EatTimeFunnel();
-        Wait(0.1f);
+        PlaceAhead("Props/Item_Wudi", 2);
+        Wait(0.5f);
+        Assert.Equal("UI_Shop_Item_Wudi", show.PropSprite.spriteName);
+        DieOnAFence();
+        Assert.True(Player.IsAlive());
+
+        PlaceAhead("Props/Item_Loudou", 2);
+        Wait(0.5f);
         Assert.Equal(0.5f, Time.timeScale);
         Assert.Equal("UI_Shop_Item_Loudou", show.PropSprite.spriteName);
         Wait(10);
@@ -59,8 +65,7 @@ public class HazardTests : GameTest
 
         StartRun();
         Log();
-        PlaceAhead("Barriers/Barrier_Fence", 3);
-        Wait(0.5f);
+        DieOnAFence();
         Assert.False(Player.IsAlive());
         Assert.False(Game.Player.GetComponent<CharacterController>().enabled);
         string log = Log();
@@ -78,7 +83,7 @@ public class HazardTests : GameTest
     public void ADeathOffersSaveMeThatPaysAndRevivesWithAShield()
     {
         StartRun();
-        Player.HitSpiked();
+        DieOnAFence();
         Wait(1.6f);
         SaveMe saveMe = Screen<SaveMe>();
         Assert.Equal("300", saveMe.SavePriceLabel.text);

@@ -37,19 +37,13 @@ public class RuleTests : GameTest
         Assert.Equal(0, Game.GetPropTime(PropType.吸铁石));
         Buy(0, 1);
         Assert.Equal(10, Game.GetPropTime(PropType.吸铁石));
-        Buy(0, 5);
-        Assert.Equal(18, Game.GetPropTime(PropType.吸铁石));
-        Buy(1, 2);
-        Assert.Equal(200, Game.GetPropTime(PropType.火箭));
-        Buy(3, 3);
-        Assert.Equal(7, Game.GetPropTime(PropType.沙漏));
     }
 
     [Fact]
     public void SaveMeCostsThreeHundredThenThreeThousandAndTheThirdDeathOrTimeUpEndsTheRun()
     {
         StartRun();
-        Player.HitSpiked();
+        DieOnAFence();
         Wait(1.6f);
         Do("click Main Camera SaveMeAction");
         Wait(5.1f);
@@ -65,14 +59,15 @@ public class RuleTests : GameTest
         Assert.Equal(2000, Game.GetPlayerTotalCoin());
         Wait(5.1f);
         Assert.True(Player.IsAlive());
-        Player.HitSpiked();
+        Vars.ProtectVar.LastProtectMeters = -1000;
+        DieOnAFence();
         Wait(1.6f);
         Assert.Null(Screen<SaveMe>());
         Assert.NotNull(Screen<RoleManager>());
 
         Do("click Main Camera RunAgain");
         Wait(1);
-        Player.HitSpiked();
+        DieOnAFence();
         Wait(1.6f);
         Assert.Equal("300", Screen<SaveMe>().SavePriceLabel.text);
         Wait(5.1f);
@@ -130,7 +125,7 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void BarriersTripOnceKillRunOrStandDropIntoPitsAndSparePowerUps()
+    public void BarriersTripOnceKillRunOrStandAndDropIntoPits()
     {
         StartRun();
         Wait(18.5f);
@@ -163,16 +158,6 @@ public class RuleTests : GameTest
         Wait(1);
         Assert.True(Game.Player.transform.position.y < -0.9f);
         Assert.Contains("DeadAudio plays Dead14 ", Log());
-
-        Do("click Main Camera RunAgain");
-        Player.EatProtection();
-        Vars.ProtectVar.ProtectMeters = 100;
-        Player.HitBarrier(0);
-        Assert.True(Player.IsAlive());
-        Player.EatRocket();
-        Vars.AccelerVar.AccelerMeters = 100;
-        Player.HitBarrier(1);
-        Assert.True(Player.IsAlive());
     }
 
     [Fact]

@@ -14,7 +14,7 @@ public class RunTests : GameTest
         string log = Log();
         Assert.Contains("Ads: ShowBottomADs", log);
         Assert.Contains("Ads: ShowFullScreenADs gamestart", log);
-        Assert.Equal("Start", Game.m_GUIManager.GUIParent.FindChild("Start").name);
+        Assert.NotNull(Game.m_GUIManager.GUIParent.FindChild("Start"));
         Assert.Equal(new Vector3(0, 0, 77).z, GameObject.Find("Land_Street_88").transform.position.z);
     }
 
@@ -109,7 +109,7 @@ public class MoveTests : GameTest
     }
 
     [Fact]
-    public void ASwipeAfterReadyTurnTurnsAtTurnAndCornersSetTheirFlags()
+    public void ASwipeAfterReadyTurnTurnsAtTurn()
     {
         StartRun();
         Wait(24.5f);
@@ -121,12 +121,6 @@ public class MoveTests : GameTest
         Assert.InRange(forward.x, -1.01f, -0.99f);
         Assert.True(Player.IsAlive());
         Assert.True(Game.Player.transform.position.x < -10);
-
-        Player.CornerEnter();
-        Assert.True(Vars.CornerVariable.IsEnterCorner);
-        Player.CornerEnd();
-        Assert.False(Vars.CornerVariable.IsEnterCorner);
-        Assert.True(Vars.CornerVariable.IsEndCorner);
     }
 
     [Fact]

@@ -60,12 +60,15 @@ public class ScreenTests : GameTest
         Assert.Equal("200", shop.PropPriceText[1].text);
         Assert.Equal("Rocket: 200 meters", shop.PropInfoText[1].text);
         Assert.Equal("900", shop.CoinText.text);
-        Do("click PropManager BuyProp4", "click PropManager BuyProp4");
+        Do("click PropManager BuyProp4");
         Assert.Equal(400, Game.GetPlayerTotalCoin());
+        Game.SetPlayerTotalCoin(600);
+        Do("click PropManager BuyProp4");
+        Assert.Equal(600, Game.GetPlayerTotalCoin());
         Assert.Equal("Girl: yours", shop.PropInfoText[4].text);
         Assert.False(shop.ButtonBuyObject[0].active);
         Do("click PropManager BuyProp5");
-        Assert.Equal(400, Game.GetPlayerTotalCoin());
+        Assert.Equal(600, Game.GetPlayerTotalCoin());
         Do("click Main Camera StoreBack");
         Assert.Null(Screen<Shop>());
 
@@ -80,7 +83,8 @@ public class ScreenTests : GameTest
     public void CharacterSelectSlidesTicksLocksAndTheNextRunUsesTheChoice()
     {
         Buy(4, 1);
-        Do("click Main Camera ShowPlayerSelect");
+        Do("click Main Camera ShowPlayerSelect", "click Result PreviousPlayer");
+        Assert.Equal(new[] { 0 }, PlayerPrefsX.GetIntArray(GlobalVariables.PlayerSelectedID));
         Transform players = Game.PlayerShow.transform.FindChild("Players");
         Assert.True(Game.PlayerShow.active);
         Do("click Result NextPlayer");
@@ -95,7 +99,9 @@ public class ScreenTests : GameTest
         Do("click Result NextPlayer");
         Assert.True(Game.RoleLock.active);
         Assert.Null(GameObject.Find("Button_Play"));
-        Do("click Result PreviousPlayer");
+        Do("click Result NextPlayer", "click Result NextPlayer");
+        Assert.Equal(new[] { 3 }, PlayerPrefsX.GetIntArray(GlobalVariables.PlayerSelectedID));
+        Do("click Result PreviousPlayer", "click Result PreviousPlayer");
         Do("click Main Camera GameStart");
         Assert.Equal(CharacterTypes.Girl, Player.CharacterType);
         Assert.False(Game.PlayerShow.active);
@@ -105,13 +111,14 @@ public class ScreenTests : GameTest
     public void TheStatsScreenShowsTheSavedFigures()
     {
         Game.UpdateGameStats(300, 80, 12);
+        Game.UpdateGameStats(100, 50, 20);
         Do("click GUIManager ShowState");
         StatsManager stats = Screen<StatsManager>();
         Assert.Equal("300", stats.BestScore.text);
-        Assert.Equal("12", stats.MostCoins.text);
+        Assert.Equal("20", stats.MostCoins.text);
         Assert.Equal("80", stats.FarthestDis.text);
-        Assert.Equal("12", stats.TatolCoins.text);
-        Assert.Equal("80", stats.TotalDis.text);
+        Assert.Equal("32", stats.TatolCoins.text);
+        Assert.Equal("130", stats.TotalDis.text);
     }
 
     [Fact]
@@ -183,7 +190,7 @@ public class HelperTests : GameTest
         StartRun();
         Wait(1);
         GameObject first = Game.Player;
-        Player.HitSpiked();
+        DieOnAFence();
         Wait(7);
         Assert.NotNull(Screen<RoleManager>());
         Do("click Main Camera RunAgain");
@@ -198,11 +205,13 @@ public class HelperTests : GameTest
     public void AttackCountsPlaysItsClipAndCoolsDownForItsLength()
     {
         StartRun();
-        Player.AttackNurse();
+        Animation animation = Game.Player.animation;
+        Assert.True(animation["BoyRun"].enabled);
+        Do("click Player AttackNurse");
         Assert.Equal(1, Player.CurrentAttacks);
-        Assert.True(Game.Player.animation.isPlaying);
-        Assert.Equal(0.6f, Vars.AttackTimeOut);
-        Assert.Equal(Time.time, Vars.LastAttackTime);
+        Assert.True(animation["Attack"].enabled);
+        Assert.False(animation["BoyRun"].enabled);
+        Assert.Equal(animation["Attack"].length, Vars.AttackTimeOut);
     }
 
     [Fact]
