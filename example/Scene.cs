@@ -165,14 +165,6 @@ public static class Scene
         return Make(name, parent, Vector3.zero).AddComponent<UISlider>();
     }
 
-    static UILabel[] Labels(Transform parent, string name, int count)
-    {
-        UILabel[] labels = new UILabel[count];
-        for (int i = 0; i < count; i++)
-            labels[i] = Label(parent, name + i, "");
-        return labels;
-    }
-
     // ---- Resources: barriers, coins and props ----
 
     static void BuildResources()

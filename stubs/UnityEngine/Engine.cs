@@ -508,20 +508,10 @@ namespace UnityEngine
                         s_Touching.Remove((controller, trigger));
                     else if (s_Touching.Add((controller, trigger)))
                     {
-                        SendTrigger(trigger.gameObject, controller);
-                        SendTrigger(controller.gameObject, trigger);
+                        SendMessage(trigger.gameObject, "OnTriggerEnter", controller, true, SendMessageOptions.DontRequireReceiver);
+                        SendMessage(controller.gameObject, "OnTriggerEnter", trigger, true, SendMessageOptions.DontRequireReceiver);
                     }
                 }
-            }
-        }
-
-        static void SendTrigger(GameObject go, Collider other)
-        {
-            foreach (Component c in go.m_Components.ToArray())
-            {
-                MonoBehaviour b = c as MonoBehaviour;
-                if (b != null && !b.m_Destroyed)
-                    Invoke(b, "OnTriggerEnter", other, true);
             }
         }
     }
