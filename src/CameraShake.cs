@@ -12,16 +12,16 @@ public class CameraShake : MonoBehaviour
         // Intensity 0.1 drops by 0.002 each frame, so a shake lasts about 50 frames.
         if (shake_intensity > 0)
         {
-            transform.position = transform.position +  Random.insideUnitSphere * shake_intensity;
-            // Noise is added straight to the quaternion components, at a tenth of the intensity.
+            transform.position = originPosition +  Random.insideUnitSphere * shake_intensity;
+            // Noise is added to the start rotation's quaternion components, at a tenth of the intensity.
             transform.rotation = new Quaternion(
-            transform.rotation.x + Random.Range(-shake_intensity, shake_intensity) * .1f,
+            originRotation.x + Random.Range(-shake_intensity, shake_intensity) * .1f,
 
-    transform.rotation.y + Random.Range(-shake_intensity, shake_intensity) * .1f,
+    originRotation.y + Random.Range(-shake_intensity, shake_intensity) * .1f,
 
-    transform.rotation.z + Random.Range(-shake_intensity, shake_intensity) * .1f,
+    originRotation.z + Random.Range(-shake_intensity, shake_intensity) * .1f,
 
-    transform.rotation.w + Random.Range(-shake_intensity, shake_intensity) * .1f);
+    originRotation.w + Random.Range(-shake_intensity, shake_intensity) * .1f);
 
             shake_intensity -= shake_decay;
         }
@@ -32,6 +32,8 @@ public class CameraShake : MonoBehaviour
     /// </summary>
     public void Shake()
     {
+        originPosition = transform.position;
+        originRotation = transform.rotation;
         shake_intensity = .1f;
         shake_decay = 0.002f;
     }

@@ -139,8 +139,17 @@ public class RuleTests : GameTest
         Assert.Contains("SplatAudio plays Splat0", Log());
         Wait(1);
         Assert.InRange(Game.Player.transform.position.z - z, 5.8f, 6.4f);
+        Transform camera = Camera.main.transform;
+        Vector3 position = camera.position;
+        Quaternion rotation = camera.rotation;
         Player.HitBarrier(3);
         Assert.False(Player.IsAlive());
+        Wait(2);
+        Assert.Equal(0, (camera.position - position).magnitude, 0.01f);
+        Assert.Equal(rotation.x, camera.rotation.x, 0.001f);
+        Assert.Equal(rotation.y, camera.rotation.y, 0.001f);
+        Assert.Equal(rotation.z, camera.rotation.z, 0.001f);
+        Assert.Equal(rotation.w, camera.rotation.w, 0.001f);
 
         Do("click Main Camera RunAgain");
         Player.HitBarrier(0);
