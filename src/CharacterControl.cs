@@ -151,7 +151,7 @@ public class CharacterControl : MonoBehaviour
                     m_CharacterState = CharacterState.Gliding;
 
                 }
-                else
+                else if (m_CharacterState != CharacterState.Attack || !IsInTime(m_GameManager.PlayerVarManager.LastAttackTime, m_GameManager.PlayerVarManager.AttackTimeOut))
                 {
                     m_CharacterState = CharacterState.Running;
                 }
@@ -633,6 +633,8 @@ public class CharacterControl : MonoBehaviour
         m_GameManager.PlayerVarManager.ProtectVar.LastProtectMeters = -1000f;
         m_GameManager.PlayerVarManager.SlowVar.LastSlowTime = -50;
         m_GameManager.PlayerVarManager.JumpGlideVar.LastGlideTime = -50f;
+        m_GameManager.PlayerVarManager.JumpGlideVar.JumpingReachedApex = false;
+        m_GameManager.PlayerVarManager.JumpGlideVar.VerticalSpeed = 0f;
         m_CameraFollow.isJump = false;
         m_LastStumblingTime = -50f;
         m_MonsterFollowTime = -10f;

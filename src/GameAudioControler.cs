@@ -34,6 +34,7 @@ public class GameAudioControler : MonoBehaviour {
 
             GlideAudio.volume = volume;
             JumpAudio.volume = volume;
+            JumpToGroundAudio.volume = volume;
             HitGoldAudio.volume = volume;
             HitPropAudio.volume = volume;
             DeadAudio.volume = volume;

@@ -151,7 +151,10 @@ public class RoleManager : MonoBehaviour {
     void OnEnable()
     {
         PlayerShow.SetActiveRecursively(true);
-        RoleLock.SetActiveRecursively(true);
+        if (PlayerSelectParent)
+            PlayerSelectCheckControl();
+        else
+            RoleLock.SetActiveRecursively(true);
     }
  
     void OnDisable()

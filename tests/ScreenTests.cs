@@ -131,7 +131,7 @@ public class ScreenTests : GameTest
         Engine.Frame(Host.FrameTime);
         Assert.Equal(0.25f, Game.GameAudioManager.BackGroundMusic.volume);
         Assert.Equal(0.5f, Game.GameAudioManager.DeadAudio.volume);
-        Assert.Equal(1, Game.GameAudioManager.JumpToGroundAudio.volume);
+        Assert.Equal(0.5f, Game.GameAudioManager.JumpToGroundAudio.volume);
         Do("click GUIManager ShowSetting");
         Assert.NotNull(Game.m_GUIManager.GUIParent.FindChild("Setting"));
     }
@@ -212,6 +212,11 @@ public class HelperTests : GameTest
         Assert.True(animation["Attack"].enabled);
         Assert.False(animation["BoyRun"].enabled);
         Assert.Equal(animation["Attack"].length, Vars.AttackTimeOut);
+        Wait(0.3f);
+        Assert.True(animation["Attack"].enabled);
+        Assert.False(animation["BoyRun"].enabled);
+        Wait(0.4f);
+        Assert.True(animation["BoyRun"].enabled);
     }
 
     [Fact]
