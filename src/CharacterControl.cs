@@ -19,8 +19,8 @@ public class CharacterControl : MonoBehaviour
     private float m_LastContinueTime = -50.0f;
     private CollisionFlags m_CollisionFlags;
     private float m_OldMoveSpeed = 1.0f;
-    private Road m_RoadManager;
-    private Vector3 m_RelivePostion = Vector3.zero;
+    private Road m_CurrentRoad;
+    private Vector3 m_RelivePosition = Vector3.zero;
     private PropType m_CurrentPropType = PropType.None;
     private float m_LastStumblingTime = -50.0f;
     private float m_StumblingTimeOut = 3.0f;
@@ -227,11 +227,11 @@ public class CharacterControl : MonoBehaviour
         else if (m_CurrentSwipeDirection == FingerGestures.SwipeDirection.Left)
         {
             m_CurrentSwipeDirection = FingerGestures.SwipeDirection.None;
-            if (m_GameManager.PlayerVarManager.TurnVar.IsEnterReadyTurn && m_RoadManager != null)
+            if (m_GameManager.PlayerVarManager.TurnVar.IsEnterReadyTurn && m_CurrentRoad != null)
             {
-                if (m_RoadManager.CanTurnDirection == AllowTurnDirection.Left || m_RoadManager.CanTurnDirection == AllowTurnDirection.Both)
+                if (m_CurrentRoad.CanTurnDirection == AllowTurnDirection.Left || m_CurrentRoad.CanTurnDirection == AllowTurnDirection.Both)
                 {
-                    m_GameManager.PlayerVarManager.TurnVar.CurrentTrunState = PlayerTurnState.Left;
+                    m_GameManager.PlayerVarManager.TurnVar.CurrentTurnState = PlayerTurnState.Left;
                 }
             }
 
@@ -239,11 +239,11 @@ public class CharacterControl : MonoBehaviour
         else if (m_CurrentSwipeDirection == FingerGestures.SwipeDirection.Right)
         {
             m_CurrentSwipeDirection = FingerGestures.SwipeDirection.None;
-            if (m_GameManager.PlayerVarManager.TurnVar.IsEnterReadyTurn && m_RoadManager != null)
+            if (m_GameManager.PlayerVarManager.TurnVar.IsEnterReadyTurn && m_CurrentRoad != null)
             {
-                if (m_RoadManager.CanTurnDirection == AllowTurnDirection.Right || m_RoadManager.CanTurnDirection == AllowTurnDirection.Both)
+                if (m_CurrentRoad.CanTurnDirection == AllowTurnDirection.Right || m_CurrentRoad.CanTurnDirection == AllowTurnDirection.Both)
                 {
-                    m_GameManager.PlayerVarManager.TurnVar.CurrentTrunState = PlayerTurnState.Right;
+                    m_GameManager.PlayerVarManager.TurnVar.CurrentTurnState = PlayerTurnState.Right;
                 }
             }
 
@@ -251,7 +251,7 @@ public class CharacterControl : MonoBehaviour
 
         m_HorizontalDirection.x = -Input.acceleration.y * m_MoveDirection.z * GlobalVariables.SensitivityValue;
         m_HorizontalDirection.z = Input.acceleration.y * m_MoveDirection.x * GlobalVariables.SensitivityValue;
-        if (IsEnterTurnCorner || m_RoadManager == null)
+        if (IsEnterTurnCorner || m_CurrentRoad == null)
         {
             m_HorizontalDirection = Vector3.zero;
         }
@@ -269,25 +269,25 @@ public class CharacterControl : MonoBehaviour
     }
     void ApplyTurnAround()
     {
-        if (m_GameManager.PlayerVarManager.TurnVar.IsEnterTurn && m_GameManager.PlayerVarManager.TurnVar.CurrentTrunState != PlayerTurnState.None)
+        if (m_GameManager.PlayerVarManager.TurnVar.IsEnterTurn && m_GameManager.PlayerVarManager.TurnVar.CurrentTurnState != PlayerTurnState.None)
         {
             m_GameManager.PlayerVarManager.TurnVar.IsEnterTurn = false;
             m_GameManager.PlayerVarManager.TurnVar.IsEnterReadyTurn = false;
-            if (m_RoadManager != null && m_RoadManager.TurnRoadPoints.Length >= 2)
+            if (m_CurrentRoad != null && m_CurrentRoad.TurnRoadPoints.Length >= 2)
             {
                 Vector3 d;
-                if (m_RoadManager.CanTurnDirection == AllowTurnDirection.Both && m_GameManager.PlayerVarManager.TurnVar.CurrentTrunState == PlayerTurnState.Right)
+                if (m_CurrentRoad.CanTurnDirection == AllowTurnDirection.Both && m_GameManager.PlayerVarManager.TurnVar.CurrentTurnState == PlayerTurnState.Right)
                 {
                     //选择左转右转方向
-                    d = m_RoadManager.TurnRoadPoints[0].position - m_RoadManager.TurnRoadPoints[1].position;
+                    d = m_CurrentRoad.TurnRoadPoints[0].position - m_CurrentRoad.TurnRoadPoints[1].position;
                 }
                 else
                 {
-                    d = m_RoadManager.TurnRoadPoints[1].position - m_RoadManager.TurnRoadPoints[0].position;
+                    d = m_CurrentRoad.TurnRoadPoints[1].position - m_CurrentRoad.TurnRoadPoints[0].position;
                 }
                 m_MoveDirection = d.normalized;
             }
-            m_GameManager.PlayerVarManager.TurnVar.CurrentTrunState = PlayerTurnState.None;
+            m_GameManager.PlayerVarManager.TurnVar.CurrentTurnState = PlayerTurnState.None;
         }
     }
     void ApplyAccelerSpeed()
@@ -296,15 +296,15 @@ public class CharacterControl : MonoBehaviour
         if (IsInMeters(m_GameManager.PlayerVarManager.AccelerVar.LastAccelerMeters, m_GameManager.PlayerVarManager.AccelerVar.AccelerMeters))
         {
             m_GameManager.PlayerVarManager.AccelerVar.CurrentAccelerRate = m_GameManager.PlayerVarManager.AccelerVar.AccelerRate;
-            if (m_GameManager.PlayerVarManager.TurnVar.IsEnterTurn && m_RoadManager != null)
+            if (m_GameManager.PlayerVarManager.TurnVar.IsEnterTurn && m_CurrentRoad != null)
             {
-                if (m_RoadManager.CanTurnDirection == AllowTurnDirection.Left)
+                if (m_CurrentRoad.CanTurnDirection == AllowTurnDirection.Left)
                 {
-                    m_GameManager.PlayerVarManager.TurnVar.CurrentTrunState = PlayerTurnState.Left;
+                    m_GameManager.PlayerVarManager.TurnVar.CurrentTurnState = PlayerTurnState.Left;
                 }
-                else if (m_RoadManager.CanTurnDirection == AllowTurnDirection.Right || m_RoadManager.CanTurnDirection == AllowTurnDirection.Both)
+                else if (m_CurrentRoad.CanTurnDirection == AllowTurnDirection.Right || m_CurrentRoad.CanTurnDirection == AllowTurnDirection.Both)
                 {
-                    m_GameManager.PlayerVarManager.TurnVar.CurrentTrunState = PlayerTurnState.Right;
+                    m_GameManager.PlayerVarManager.TurnVar.CurrentTurnState = PlayerTurnState.Right;
                 }
             }
             //设置特效
@@ -405,15 +405,15 @@ public class CharacterControl : MonoBehaviour
                     StartCoroutine(BlinkProtectEffect());
                 }
             }
-            if (m_GameManager.PlayerVarManager.TurnVar.IsEnterTurn && m_RoadManager != null)
+            if (m_GameManager.PlayerVarManager.TurnVar.IsEnterTurn && m_CurrentRoad != null)
             {
-                if (m_RoadManager.CanTurnDirection == AllowTurnDirection.Left)
+                if (m_CurrentRoad.CanTurnDirection == AllowTurnDirection.Left)
                 {
-                    m_GameManager.PlayerVarManager.TurnVar.CurrentTrunState = PlayerTurnState.Left;
+                    m_GameManager.PlayerVarManager.TurnVar.CurrentTurnState = PlayerTurnState.Left;
                 }
-                else if (m_RoadManager.CanTurnDirection == AllowTurnDirection.Right || m_RoadManager.CanTurnDirection == AllowTurnDirection.Both)
+                else if (m_CurrentRoad.CanTurnDirection == AllowTurnDirection.Right || m_CurrentRoad.CanTurnDirection == AllowTurnDirection.Both)
                 {
-                    m_GameManager.PlayerVarManager.TurnVar.CurrentTrunState = PlayerTurnState.Right;
+                    m_GameManager.PlayerVarManager.TurnVar.CurrentTurnState = PlayerTurnState.Right;
                 }
             }
 
@@ -439,18 +439,18 @@ public class CharacterControl : MonoBehaviour
     }
     IEnumerator BlinkProtectEffect()
     {
-        bool binkState = false;
+        bool blinkState = false;
         while (PlayerEffectVar.WutiBlinkState == 2 && m_IsAlive)
         {
 
-            if (!binkState)
+            if (!blinkState)
             {
-                binkState = true;
+                blinkState = true;
                 PlayerEffectVar.MainRender.material = PlayerEffectVar.OldMaterial;
             }
             else
             {
-                binkState = false;
+                blinkState = false;
                 PlayerEffectVar.MainRender.material = m_GameManager.WudiMaterial;
             }
             yield return new WaitForSeconds(0.3f);
@@ -520,11 +520,11 @@ public class CharacterControl : MonoBehaviour
 
     public void RoadEnter(Road road)
     {
-        m_RoadManager = road;
-        m_RelivePostion = road.RelivePointTransform.position;
-        if (m_RoadManager.StartRoadPoints.Length >= 2)
+        m_CurrentRoad = road;
+        m_RelivePosition = road.RelivePointTransform.position;
+        if (m_CurrentRoad.StartRoadPoints.Length >= 2)
         {
-            Vector3 d = m_RoadManager.StartRoadPoints[1].position - m_RoadManager.StartRoadPoints[0].position;
+            Vector3 d = m_CurrentRoad.StartRoadPoints[1].position - m_CurrentRoad.StartRoadPoints[0].position;
             m_MoveDirection = d.normalized;
             Debug.Log("进入新的道路区域啦！！！name:" + road.gameObject.name);
         }
@@ -641,14 +641,14 @@ public class CharacterControl : MonoBehaviour
         PlayerEffectVar.Speed_Particle.enableEmission = false;
         PlayerEffectVar.MainRender.material = PlayerEffectVar.OldMaterial;
         gameObject.GetComponent<CharacterController>().enabled = true;
-        m_MyTransform.position = m_RelivePostion;
+        m_MyTransform.position = m_RelivePosition;
         Camera.main.GetComponent<SmoothFollow>().target = m_MyTransform;
         m_GameManager.PlayerVarManager.ProtectVar.LastProtectMeters = CurrentMeters;
         m_GameManager.PlayerVarManager.ProtectVar.ProtectMeters = 100;
         GetComponent<Animation>().Play(m_CurrentRunAni.name);
-        if (m_RoadManager.StartRoadPoints.Length >= 2)
+        if (m_CurrentRoad.StartRoadPoints.Length >= 2)
         {
-            Vector3 d = m_RoadManager.StartRoadPoints[1].position - m_RoadManager.StartRoadPoints[0].position;
+            Vector3 d = m_CurrentRoad.StartRoadPoints[1].position - m_CurrentRoad.StartRoadPoints[0].position;
             m_MoveDirection = d.normalized;
             m_MyTransform.rotation = Quaternion.LookRotation(m_MoveDirection);
         }

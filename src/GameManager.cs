@@ -144,10 +144,9 @@ public class GameManager : MonoBehaviour
         }
 
         Camera.mainCamera.transform.position = new Vector3(-11f, 6.7f, -8.9f);
-        Quaternion _Quat;
-        _Quat = new Quaternion();
-        _Quat.eulerAngles = new Vector3(28.6f, 150, 0);
-        Camera.mainCamera.transform.rotation = _Quat;
+        Quaternion rotation = new Quaternion();
+        rotation.eulerAngles = new Vector3(28.6f, 150, 0);
+        Camera.mainCamera.transform.rotation = rotation;
 
         PlayerVarManager.MoveSpeed = 13f;
         PlayerVarManager.HorizontalSpeed = 10;
@@ -469,7 +468,7 @@ public class GameManager : MonoBehaviour
     /// <returns></returns>
     public List<int> InitGameStats()
     {
-        List<int> filed = new List<int>();
+        List<int> stats = new List<int>();
         int PlayerBestScore = 0;
         if (PlayerPrefs.HasKey(GlobalVariables.PlayerBestScore))
         {
@@ -479,7 +478,7 @@ public class GameManager : MonoBehaviour
         {
             PlayerPrefsX.SetIntArray(GlobalVariables.PlayerBestScore, new int[1]);
         }
-        filed.Add(PlayerBestScore);
+        stats.Add(PlayerBestScore);
         int PlayerMostCoins = 0;
         if (PlayerPrefs.HasKey(GlobalVariables.PlayerMostCoins))
         {
@@ -489,7 +488,7 @@ public class GameManager : MonoBehaviour
         {
             PlayerPrefsX.SetIntArray(GlobalVariables.PlayerMostCoins, new int[1]);
         }
-        filed.Add(PlayerMostCoins);
+        stats.Add(PlayerMostCoins);
         int PlayerFarthestDistance = 0;
         if (PlayerPrefs.HasKey(GlobalVariables.PlayerFarthestDistance))
         {
@@ -499,7 +498,7 @@ public class GameManager : MonoBehaviour
         {
             PlayerPrefsX.SetIntArray(GlobalVariables.PlayerFarthestDistance, new int[1]);
         }
-        filed.Add(PlayerFarthestDistance);
+        stats.Add(PlayerFarthestDistance);
         int PlayerTotalCoins = 0;
         if (PlayerPrefs.HasKey(GlobalVariables.PlayerTotalCoins))
         {
@@ -509,7 +508,7 @@ public class GameManager : MonoBehaviour
         {
             PlayerPrefsX.SetIntArray(GlobalVariables.PlayerTotalCoins, new int[1]);
         }
-        filed.Add(PlayerTotalCoins);
+        stats.Add(PlayerTotalCoins);
         int PlayerTotalDistance = 0;
         if (PlayerPrefs.HasKey(GlobalVariables.PlayerTotalDistance))
         {
@@ -519,10 +518,10 @@ public class GameManager : MonoBehaviour
         {
             PlayerPrefsX.SetIntArray(GlobalVariables.PlayerTotalDistance, new int[1]);
         }
-        filed.Add(PlayerTotalDistance);
+        stats.Add(PlayerTotalDistance);
 
 
-        return filed;
+        return stats;
     }
 
     /// <summary>

@@ -42,9 +42,9 @@ public class NewPlayerGuide : MonoBehaviour
 		PlayerPrefsX.SetIntArray(barrierName,new int[]{value});
 	}
 	
-	Vector3 forward;
-	
 	Vector3 playerForward;
+	
+	Vector3 guideForward;
 	
 	Vector3 toOther;
 	
@@ -62,11 +62,11 @@ public class NewPlayerGuide : MonoBehaviour
 				{
 					if((m_GameManager.Player.transform.position - transform.position).magnitude < 25)
 					{
-						forward = m_GameManager.Player.transform.TransformDirection(Vector3.forward);
-						playerForward = transform.TransformDirection(Vector3.forward);
+						playerForward = m_GameManager.Player.transform.TransformDirection(Vector3.forward);
+						guideForward = transform.TransformDirection(Vector3.forward);
 						// If the player faces another way than this object, a showing hint is
 						// hidden and stored as seen.
-						if((forward - playerForward).magnitude > 0.1f)
+						if((playerForward - guideForward).magnitude > 0.1f)
 						{
 							if(m_GuiderGuiObject.active)
 							{
@@ -77,7 +77,7 @@ public class NewPlayerGuide : MonoBehaviour
 						}
 						toOther = m_GameManager.Player.transform.position - transform.position;
 			    	
-						dotValue = Vector3.Dot(forward, toOther);
+						dotValue = Vector3.Dot(playerForward, toOther);
 			    		
 						// A dot below -0.1 means the player is still before this object and the
 						// hint shows; above 0 it hides; above 2 it is stored as seen.

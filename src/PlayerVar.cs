@@ -19,7 +19,7 @@ using System.Collections; using UnityEngine;  [System.Serializable] public class
 
  public class TurnVar
 {
-    public PlayerTurnState CurrentTrunState= PlayerTurnState.None;   //当前的转弯状态
+    public PlayerTurnState CurrentTurnState= PlayerTurnState.None;   //当前的转弯状态
     public bool   IsEnterReadyTurn ;   //是否进入转弯准备区域
     public bool IsEnterTurn ;     //是否进入转弯
 }

@@ -213,10 +213,10 @@ public class PropManager : MonoBehaviour {
         return props;
     }
 
-    public void SetNormalPropStatus(int propID, float sliderValue, string coin, bool isFirstBuy, List<Prop> GamePropConfig)
+    public void SetNormalPropStatus(int propID, float sliderValue, string price, bool isFirstBuy, List<Prop> GamePropConfig)
     {
         PropSlider[propID].sliderValue = sliderValue;
-        PropPriceText[propID].text = coin;
+        PropPriceText[propID].text = price;
         if (PlayerPrefs.HasKey(m_GameManager.PropKey[propID]))
         {
             int level = PlayerPrefsX.GetIntArray(m_GameManager.PropKey[propID])[0];
@@ -252,12 +252,12 @@ public class PropManager : MonoBehaviour {
     public int GetPropTime(PropType type)
     {
         int propID = (int)type;
-        int property = 0;
+        int time = 0;
         if (PlayerPrefs.HasKey(m_GameManager.PropKey[propID]))
         {
             int level = PlayerPrefsX.GetIntArray(m_GameManager.PropKey[propID])[0];
-            property = GamePropConfig[propID].Time[level - 1];
+            time = GamePropConfig[propID].Time[level - 1];
         }
-        return property;
+        return time;
     }
 }

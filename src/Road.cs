@@ -331,12 +331,12 @@ public  class  Road  :  MonoBehaviour
 	/// 获取可创建对象的点列表 
 	/// </summary> 
 	/// <param name="allPoints">总点列表</param> 
-	/// <param name="propPoints">屏蔽点列表</param> 
-	List < GameObject >  GetAvailablePoints ( GameObject []  allPoints ,  List < GameObject >  propPoints ) 
+	/// <param name="blockedPoints">屏蔽点列表</param> 
+	List < GameObject >  GetAvailablePoints ( GameObject []  allPoints ,  List < GameObject >  blockedPoints ) 
 	{ 
 		List < GameObject >  availablePoints  =  new  List < GameObject > ( allPoints ); 
-		for  ( int  i = 0;  i  <  propPoints.Count;  i ++ )   { 
-			GameObject  temp  =  availablePoints . Find ( delegate ( GameObject item )  {  return  item . Equals ( propPoints [ i ]);  }); 
+		for  ( int  i = 0;  i  <  blockedPoints.Count;  i ++ )   { 
+			GameObject  temp  =  availablePoints . Find ( delegate ( GameObject item )  {  return  item . Equals ( blockedPoints [ i ]);  }); 
 			availablePoints . Remove ( temp ); 
 		} 
 		return  availablePoints; 

@@ -142,9 +142,9 @@ public  class  RoadManager  :  MonoBehaviour  {
 		Quaternion  quaternion  =  new  Quaternion (); 
 		Vector3  dir  =  Vector3 . zero; 
 		
-		RoadSetting  parentRoadAttribute  =  parent . GetComponent < RoadSetting > (); 
+		RoadSetting  parentRoadSetting  =  parent . GetComponent < RoadSetting > (); 
 		float  roadSize  =  nextRoad . GetComponent < RoadSetting > () . RoadSize; 
-		float  distance  =  ( parentRoadAttribute . RoadSize  +  roadSize )  /  2; 
+		float  distance  =  ( parentRoadSetting . RoadSize  +  roadSize )  /  2; 
 		switch  ( direction )   { 
 			case  RoadDirection . Forward : 
 				dir  =  new  Vector3 ( 0 ,  0 ,  distance ); 

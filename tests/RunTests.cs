@@ -115,7 +115,7 @@ public class MoveTests : GameTest
         Wait(24.5f);
         Assert.True(Vars.TurnVar.IsEnterReadyTurn);
         Do("swipe left");
-        Assert.Equal(PlayerTurnState.Left, Vars.TurnVar.CurrentTrunState);
+        Assert.Equal(PlayerTurnState.Left, Vars.TurnVar.CurrentTurnState);
         Wait(3);
         Vector3 forward = Game.Player.transform.TransformDirection(Vector3.forward);
         Assert.InRange(forward.x, -1.01f, -0.99f);
