@@ -10,8 +10,7 @@ public class CoinFly : MonoBehaviour
     void Start()
     {
         // The integer Random.Range excludes 3, so m_AniClips needs at least three clips.
-        int Num = Random.Range(0, 3);
-        animation.Play(m_AniClips[Num].name);
+        animation.Play(m_AniClips[Random.Range(0, 3)].name);
     }
 
     void TimeUpDestroy()

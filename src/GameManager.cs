@@ -75,8 +75,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            TextAsset defaultCfg = new TextAsset();
-            defaultCfg = (TextAsset)Resources.Load("XML/DefaultPlayerConfig", typeof(TextAsset));
+            TextAsset defaultCfg = (TextAsset)Resources.Load("XML/DefaultPlayerConfig", typeof(TextAsset));
 
             try
             {
@@ -86,7 +85,7 @@ public class GameManager : MonoBehaviour
                     foreach (XmlNode node in doc.DocumentElement)
                     {
                         XmlElement ele = (XmlElement)node;
-                        int coin = int.Parse(ele.Attributes["defaultCoin"].Value.ToString());
+                        int coin = int.Parse(ele.Attributes["defaultCoin"].Value);
 
                         PlayerPrefsX.SetIntArray(PlayerCoinKey, new int[] { coin });
 
@@ -446,8 +445,7 @@ public class GameManager : MonoBehaviour
     /// <returns></returns>
     public GameObject InstantiatePlayer()
     {
-       int id = CurrentPlayerID;
-        Player = Instantiate(AllCharacter[id]) as GameObject;
+        Player = Instantiate(AllCharacter[CurrentPlayerID]) as GameObject;
         Player.name = "Player";
         return Player;
     }
@@ -459,8 +457,7 @@ public class GameManager : MonoBehaviour
     /// <returns></returns>
     public int GetPropTime(PropType type)
     {
-        int time = m_PropManager.GetPropTime(type);
-        return time;
+        return m_PropManager.GetPropTime(type);
     }
     /// <summary>
     /// 初始化游戏的统计数字

@@ -13,7 +13,7 @@ public class PauseShow : MonoBehaviour
     void Start()
     {
         // Labels are filled once at Start, with scores and meters truncated to whole numbers.
-        m_GameManager = Camera.mainCamera.GetComponent<GameManager>() as GameManager;
+        m_GameManager = Camera.mainCamera.GetComponent<GameManager>();
 
         CharacterControl characterControl = m_GameManager.Player.GetComponent<CharacterControl>();
 

@@ -41,7 +41,7 @@ public class PlayingShow : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        m_GameManager = Camera.mainCamera.GetComponent<GameManager>() as GameManager;
+        m_GameManager = Camera.mainCamera.GetComponent<GameManager>();
         m_CharacterControl = m_GameManager.Player.GetComponent<CharacterControl>();
 
         foreach (GameObject obj in SliderObjects)

@@ -184,8 +184,7 @@ public class PropManager : MonoBehaviour {
     List<Prop> GetPropsConfig(string xml)
     {
         List<Prop> props = new List<Prop>();
-        TextAsset xmlText = new TextAsset();
-        xmlText = (TextAsset)Resources.Load("XML/" + xml, typeof(TextAsset));
+        TextAsset xmlText = (TextAsset)Resources.Load("XML/" + xml, typeof(TextAsset));
         XmlDocument doc = new XmlDocument();
         doc.XmlResolver = null;
         doc.LoadXml(xmlText.text);
@@ -194,19 +193,19 @@ public class PropManager : MonoBehaviour {
             Prop newProp = new Prop();
             newProp.Name = data.Attributes["name"].Value;
 
-            string[] timeString = data.Attributes["time"].Value.ToString().Split('|');
+            string[] timeString = data.Attributes["time"].Value.Split('|');
             newProp.Time = new int[5];
             for (int i = 0; i <5; i++ )
             newProp.Time[i] = int.Parse(timeString[i]);
 
-            string[] priceString = data.Attributes["price"].Value.ToString().Split('|');
+            string[] priceString = data.Attributes["price"].Value.Split('|');
             newProp.Price = new int[5];
             for (int i = 0; i < 5; i++)
                 newProp.Price[i] = int.Parse(priceString[i]);
 
             newProp.Info = new string[2];
-            newProp.Info[0] = data.Attributes["info0"].Value.ToString();
-            newProp.Info[1] = data.Attributes["info1"].Value.ToString();
+            newProp.Info[0] = data.Attributes["info0"].Value;
+            newProp.Info[1] = data.Attributes["info1"].Value;
 
             props.Add(newProp);
         }

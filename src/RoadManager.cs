@@ -110,7 +110,6 @@ public  class  RoadManager  :  MonoBehaviour  {
  
 	void  SetNextRoad ( Transform  parent ,  RoadDirection  direction ,  bool  leftandright ,  bool  add ) 
 	{ 
-		int  objectCount  =  RoadObjectList . Count; 
 		//随机取出一个路面实例 
 		if  ( RoadInstanceList . Count  <=  0 )   { 
 			RoadInstanceList  =  new  List < string > (); 
@@ -169,8 +168,7 @@ public  class  RoadManager  :  MonoBehaviour  {
 		nextRoad . transform . parent  =  null; 
 		RoadObjectList.Add ( nextRoad ); 
 		
-		objectCount  =  RoadObjectList.Count; 
-		if  ( objectCount  >  3  &&  ! leftandright )   { 
+		if  ( RoadObjectList.Count  >  3  &&  ! leftandright )   { 
 			RoadObjectList [ 0 ] . transform . position  =  new  Vector3 ( 0 ,  2000 ,  0 ); 
 			RoadObjectList [ 0 ] . GetComponent < Road > () . DestroyObjects (); 
 			RoadObjectList [ 0 ] . GetComponent < RoadSetting > () . IsUsing  =  false; 
@@ -227,8 +225,7 @@ public  class  RoadManager  :  MonoBehaviour  {
 	List < string >  GetRoadData ( string  xml ) 
 	{ 
 		List < string >  RoadNames  =  new  List < string > (); 
-		TextAsset  asset  =  new  TextAsset (); 
-		asset  =  ( TextAsset )Resources . Load ( "XML/" + xml ,  typeof ( TextAsset )); 
+		TextAsset  asset  =  ( TextAsset )Resources . Load ( "XML/" + xml ,  typeof ( TextAsset )); 
 			System.Xml.XmlDocument  xmlDoc = new System.Xml.XmlDocument(); 
 			xmlDoc.XmlResolver = null; 
 			xmlDoc.LoadXml(asset.text); 

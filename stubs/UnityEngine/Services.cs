@@ -69,10 +69,6 @@ namespace UnityEngine
     {
         string m_Text = "";
 
-        public TextAsset()
-        {
-        }
-
         internal TextAsset(string text)
         {
             m_Text = text;
