@@ -15,7 +15,7 @@ public class RunTests : GameTest
         Assert.Contains("Ads: ShowBottomADs", log);
         Assert.Contains("Ads: ShowFullScreenADs gamestart", log);
         Assert.NotNull(Game.m_GUIManager.GUIParent.FindChild("Start"));
-        Assert.Equal(new Vector3(0, 0, 77).z, GameObject.Find("Land_Street_88").transform.position.z);
+        Assert.Equal(77f, GameObject.Find("Land_Street_88").transform.position.z);
     }
 
     [Fact]
